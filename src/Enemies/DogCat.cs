@@ -1,0 +1,41 @@
+using Player;
+using UnityEngine;
+
+namespace Enemies
+{
+    public class DogCat : Enemy
+    {
+        [Header("Target ship")]
+        public string targetShip = "FireShip";
+        
+        private Vector2 _destiny;
+        private Camera _camera;
+        private ShipController _target;
+        
+        void Start()
+        {
+            base.Start();
+            _rigidbody.velocity = speed;
+            speed = new Vector2(2, -4);
+            // Find matches by name; if no object is named targetShip, no tracking happens.
+            GameObject someObject = GameObject.Find(targetShip);
+            if(someObject!= null) 
+            { 
+                _target = someObject.GetComponent<ShipController>(); 
+            }
+        }
+        
+        void FixedUpdate()
+        {
+            if(_target != null) 
+            {
+                // Horizontal velocity equals the x gap, so the enemy closes faster when far away.
+                // A gap of 3 gives (3, -4).
+                var speed = new Vector2(_target.transform.position.x - _rigidbody.position.x, this.speed.y);
+                _rigidbody.velocity = speed;
+            }
+            // The base call keeps the removal below the bottom edge.
+            base.FixedUpdate();
+        }
+    }
+}
