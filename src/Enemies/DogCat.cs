@@ -9,7 +9,7 @@ namespace Enemies
         public string targetShip = "FireShip";
         
         private Vector2 _destiny;
-        private Camera _camera;
+        private UnityEngine.Camera _camera;
         private ShipController _target;
         
         void Start()

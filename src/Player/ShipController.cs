@@ -197,7 +197,7 @@ namespace Player
 
         private void DestroyShip()
         {
-            // Clearing alive stops firing and makes OnCollisionEnter ignore further contacts.
+            // Clearing alive stops firing and makes OnCollisionEnter2D ignore further contacts.
             alive = false;
             _audioSource.PlayOneShot(explosion);
             _spriteRenderer.enabled = false;
@@ -210,12 +210,12 @@ namespace Player
         }
 
         
-        void OnCollisionEnter(Collision collision)
+        void OnCollisionEnter2D(Collision2D collision)
         {
             // Once dead, the collider that touched the ship is ignored from then on.
             if (!alive)
             {
-                Physics.IgnoreCollision(collision.gameObject.GetComponent<Collider>(), GetComponent<Collider>());
+                Physics2D.IgnoreCollision(collision.collider, GetComponent<Collider2D>());
             }
         }
         
