@@ -44,7 +44,7 @@ while ((line = Console.ReadLine()) != null)
     {
         Console.WriteLine($"P{ship.player} {ship.name}{(ship ? "" : " (removed)")}: lives [{string.Join(" ", ship.hud.lives.Select(i => i.sprite.name))}]"
             + $" energy {ship.energyBar.slider.value}/{ship.energyBar.slider.maxValue} shield {(ship.shield.activeSelf ? "on" : "off")}"
-            + $" ready {(ship.specialParticle.activeSelf ? "on" : "off")}");
+            + $" ready {(ship.specialParticle.activeSelf ? "on" : "off")} speed {ship.speed}");
     }
     Console.WriteLine($"hints {(scene.HintsToggle.isOn ? "on" : "off")}");
     foreach (var shown in Engine.Objects.Where(g => g.GetComponent<Renderer>()?.isVisible == true))

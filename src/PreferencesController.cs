@@ -10,8 +10,8 @@ public class PreferencesController : MonoBehaviour
             PlayerPrefs.SetInt("Hints", (int)(1));
     }
 
-    public void GetPlayerPref(string key)
+    public string GetPlayerPref(string key)
     {
-        PlayerPrefs.GetString(key);
+        return PlayerPrefs.GetString(key);
     }
 }

@@ -11,9 +11,11 @@ public class SpeedUp : MonoBehaviour
     {
         var target = other.collider.GetComponent<ShipController>();
 
-        // Touching a ship removes this pick-up; touching an edge removes it as well.
+        // Touching a ship raises its speed and removes this pick-up; touching an edge removes it
+        // as well.
         if (target)
         {
+            target.speed += _SpeedUp;
             Destroy(gameObject);
         }
         if (other.gameObject.CompareTag("Edge"))

@@ -178,6 +178,8 @@ public class JobTests
         reversed.reversed = true;
         var sunMoon = Place(_scene.SunMoon, -7.2f, 4);
         var boss = Place(_scene.Boss, 4, 0);
+        var lost = Place(_scene.DogCat, 2, 4);
+        lost.targetShip = "Nobody";
         Engine.Run(1);
         Assert.True(rockCloud.GetComponent<Rigidbody2D>().velocity.x >= 3);
         Assert.True(reversed.GetComponent<Rigidbody2D>().velocity.x <= -3);
@@ -200,6 +202,7 @@ public class JobTests
         Assert.InRange(lowest, -3.7f, -3.5f);
         Assert.InRange(highest, 3.5f, 3.7f);
         Assert.False(sunMoon);
+        Assert.False(lost);
     }
 
     [Fact]
@@ -277,6 +280,10 @@ public class JobTests
         Input.Press("Fire1");
         Engine.Run(1);
         Assert.Single(Named("FireShipShot(Clone)"));
+        Touch(_scene.PickUps[3]);
+        Input.SetAxis("Horizontal1", 1);
+        Seconds(0.2);
+        Assert.Equal(-4.4f + 7 * 0.2f, ship.transform.position.x, 2);
         var missed = Place(_scene.PickUps[3], -2, -3);
         Seconds(1);
         Assert.False(missed);
@@ -331,7 +338,7 @@ public class JobTests
         Assert.Equal(1, PlayerPrefs.GetInt("Hints"));
         Assert.True(_scene.HintsToggle.isOn);
         _scene.HintsToggle.isOn = false;
-        Assert.Equal(0, PlayerPrefs.GetInt("Hints"));
+        Assert.Equal("0", GameObject.Find("Preferences").GetComponent<PreferencesController>().GetPlayerPref("Hints"));
         var next = new GameScene();
         Engine.Run(1);
         Assert.False(next.HintsToggle.isOn);

@@ -15,8 +15,8 @@ namespace Enemies
         void Start()
         {
             base.Start();
-            _rigidbody.velocity = speed;
             speed = new Vector2(2, -4);
+            _rigidbody.velocity = speed;
             // Find matches by name; if no object is named targetShip, no tracking happens.
             GameObject someObject = GameObject.Find(targetShip);
             if(someObject!= null) 
