@@ -49,7 +49,7 @@ namespace UnityEngine
         /// <summary>
         /// Enabled, on an active object, and with its position inside the main camera's view.
         /// </summary>
-        public bool isVisible => enabled && gameObject.Active && Camera.main is Camera camera && camera && camera.Sees(transform.position);
+        public bool isVisible => enabled && gameObject.Active && Camera.main is Camera camera && camera.Sees(transform.position);
     }
 
     public class SpriteRenderer : Renderer
