@@ -45,18 +45,18 @@ public class GameScene
 
         FireShip = Ship<FireShipController>("FireShip", 1, -4.4f);
         WaterShip = Ship<WaterShipController>("WaterShip", 2, 4.4f);
-        FireShip.special = Enemy<Special>("FireSpecial", true);
-        WaterShip.special = Enemy<Special>("WaterSpecial", true);
+        FireShip.special = Enemy<Special>("FireSpecial");
+        WaterShip.special = Enemy<Special>("WaterSpecial");
 
-        RockCloud = Enemy<RockCloud>("RockCloud", true);
-        var reversed = Enemy<RockCloud>("RockCloudReversed", true);
+        RockCloud = Enemy<RockCloud>("RockCloud");
+        var reversed = Enemy<RockCloud>("RockCloudReversed");
         reversed.reversed = true;
-        SunMoon = Enemy<SunMoon>("SunMoon", true);
-        Boss = Enemy<Boss>("Boss", true);
+        SunMoon = Enemy<SunMoon>("SunMoon");
+        Boss = Enemy<Boss>("Boss");
         foreach (var ship in new ShipController[] { FireShip, WaterShip })
         {
             var x = ship.transform.position.x;
-            var hunter = Enemy<DogCat>(ship.name + "DogCat", true);
+            var hunter = Enemy<DogCat>(ship.name + "DogCat");
             hunter.targetShip = ship.name;
             DogCat ??= hunter;
             var spawner = Spawner(ship.name + "EnemySpawner", x).AddComponent<EnemySpawner>();
@@ -131,16 +131,13 @@ public class GameScene
         return effect;
     }
 
-    static T Enemy<T>(string name, bool prefab) where T : Enemy, new()
+    static T Enemy<T>(string name) where T : Enemy, new()
     {
         var enemy = Sprite(name, 0, 0, 0, 0.4f);
         enemy.layer = EnemyLayer;
         var script = enemy.AddComponent<T>();
         (script.hit, script.destroy) = (Named<AudioClip>("Hit"), Named<AudioClip>(name + "Destroyed"));
-        if (prefab)
-        {
-            Engine.Prefab(enemy);
-        }
+        Engine.Prefab(enemy);
         return script;
     }
 

@@ -17,9 +17,10 @@ string line;
 while ((line = Console.ReadLine()) != null)
 {
     var tokens = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
-    var frames = tokens.Count > 0 && int.TryParse(tokens[0], out var count) ? count : 1;
-    if (tokens.Count > 0 && int.TryParse(tokens[0], out _))
+    var frames = 1;
+    if (tokens.Count > 0 && int.TryParse(tokens[0], out var count))
     {
+        frames = count;
         tokens.RemoveAt(0);
     }
     foreach (var token in tokens)
