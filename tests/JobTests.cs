@@ -150,17 +150,21 @@ public class JobTests
         {
             Place(_scene.DogCat, -4.4f, -2);
             Seconds(0.3);
+            Place(_scene.DogCat, -4.4f, -3.2f);
+            Input.Press("Fire1");
+            Engine.Run(1);
         }
         finally
         {
             Console.SetOut(console);
         }
+        Assert.Single(log.ToString().Split("Game over").Skip(1));
         Assert.Contains("Game over: player 2 wins", log.ToString());
-        Assert.Contains("Explosion", Engine.Sounds);
-        Assert.Equal(ship.transform, Named("Explosion(Clone)")[0].transform.parent);
+        Assert.Equal(0, ship.lives);
+        Assert.Single(Engine.Sounds, sound => sound == "Explosion");
+        Assert.Equal(ship.transform, Assert.Single(Named("Explosion(Clone)")).transform.parent);
         Assert.False(ship.GetComponent<SpriteRenderer>().enabled);
-        Input.Press("Fire1");
-        Engine.Run(1);
+        Assert.DoesNotContain(Engine.Objects, g => g.name == "FireShipDogCat(Clone)");
         Assert.Empty(Named("FireShipShot(Clone)"));
         Seconds(4.5);
         Assert.True(ship);

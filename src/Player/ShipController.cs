@@ -115,8 +115,9 @@ namespace Player
 
         public void Damage()
         {
-            // While invulnerable, every hit is ignored, including hits on the shield.
-            if (!inmune){
+            // Once destroyed, or while invulnerable, every hit is ignored, including hits on the
+            // shield.
+            if (alive && !inmune){
             // A shield absorbs the whole hit and leaves lives untouched.
             if (shieldCount > 0)
             {
@@ -197,7 +198,8 @@ namespace Player
 
         private void DestroyShip()
         {
-            // Clearing alive stops firing and makes OnCollisionEnter2D ignore further contacts.
+            // Clearing alive stops firing, makes Damage ignore further hits and OnCollisionEnter2D
+            // ignore further contacts.
             alive = false;
             _audioSource.PlayOneShot(explosion);
             _spriteRenderer.enabled = false;
