@@ -164,7 +164,7 @@ public class JobTests
         Assert.Single(Engine.Sounds, sound => sound == "Explosion");
         Assert.Equal(ship.transform, Assert.Single(Named("Explosion(Clone)")).transform.parent);
         Assert.False(ship.GetComponent<SpriteRenderer>().enabled);
-        Assert.DoesNotContain(Engine.Objects, g => g.name == "FireShipDogCat(Clone)");
+        Assert.Empty(Named("FireShipDogCat(Clone)"));
         Assert.Empty(Named("FireShipShot(Clone)"));
         Seconds(4.5);
         Assert.True(ship);
