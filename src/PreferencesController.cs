@@ -7,7 +7,7 @@ public class PreferencesController : MonoBehaviour
     {
         // Hints default to on (1) only on the first run; an existing choice is kept.
         if (!PlayerPrefs.HasKey("Hints"))
-            PlayerPrefs.SetInt("Hints", (int)(1));
+            PlayerPrefs.SetInt("Hints", 1);
     }
 
     public string GetPlayerPref(string key)

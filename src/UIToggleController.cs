@@ -9,7 +9,7 @@ public class UIToggleController : MonoBehaviour
     {
         toggle = GetComponent<Toggle>();
         // GetInt returns 0 for a missing key, so the toggle starts off until the default is saved.
-        toggle.isOn = PlayerPrefs.GetInt("Hints") == 1 ? true : false;
+        toggle.isOn = PlayerPrefs.GetInt("Hints") == 1;
 
         toggle.onValueChanged.AddListener(delegate
         {

@@ -42,8 +42,7 @@ namespace Enemies
             _alreadyBounced = true;
             Vector2 vel = _rigidbody.velocity;
             speed = new Vector2(vel.x, vel.y * -1);
-            vel = speed;
-            _rigidbody.velocity = vel;
+            _rigidbody.velocity = speed;
         }
 
         private bool IsInScreen()

@@ -31,8 +31,7 @@ namespace Enemies
             {
                 // Horizontal velocity equals the x gap, so the enemy closes faster when far away.
                 // A gap of 3 gives (3, -4).
-                var speed = new Vector2(_target.transform.position.x - _rigidbody.position.x, this.speed.y);
-                _rigidbody.velocity = speed;
+                _rigidbody.velocity = new Vector2(_target.transform.position.x - _rigidbody.position.x, speed.y);
             }
             // The base call keeps the removal below the bottom edge.
             base.FixedUpdate();

@@ -21,13 +21,13 @@ namespace Enemies
                 // The integer ranges exclude their max: x is 3 or 4 and y is -5 or -4. The return
                 // x is -3, and its y is a float from 0.5 to 1.
                 speed = new Vector2(UnityEngine.Random.Range(3, 5), UnityEngine.Random.Range(-5, -3));
-                this._reloadSpeed = new Vector2(UnityEngine.Random.Range(-3, -2),
+                _reloadSpeed = new Vector2(UnityEngine.Random.Range(-3, -2),
                     UnityEngine.Random.Range(0.5f, 1f));
             }
             else
             {
                 speed = new Vector2(UnityEngine.Random.Range(-3, -5), UnityEngine.Random.Range(-5, -3));
-                this._reloadSpeed = new Vector2(UnityEngine.Random.Range(3, 2),
+                _reloadSpeed = new Vector2(UnityEngine.Random.Range(3, 2),
                     UnityEngine.Random.Range(0.5f, 1f));
             }
             _rigidbody.velocity = speed;
@@ -38,8 +38,7 @@ namespace Enemies
         {
             // Velocity is reapplied every physics step so collisions cannot change the path;
             // _inversed picks the return path.
-            var actualSpeed = _inversed ? _reloadSpeed : speed;
-            _rigidbody.velocity = actualSpeed;
+            _rigidbody.velocity = _inversed ? _reloadSpeed : speed;
             base.FixedUpdate();
         }
 
