@@ -18,10 +18,10 @@ namespace Enemies
             speed = new Vector2(2, -4);
             _rigidbody.velocity = speed;
             // Find matches by name; if no object is named targetShip, no tracking happens.
-            GameObject someObject = GameObject.Find(targetShip);
-            if(someObject!= null) 
+            GameObject targetObject = GameObject.Find(targetShip);
+            if(targetObject!= null) 
             { 
-                _target = someObject.GetComponent<ShipController>(); 
+                _target = targetObject.GetComponent<ShipController>(); 
             }
         }
         

@@ -31,7 +31,7 @@ namespace Enemies
         /// </summary>
         void FixedUpdate()
         {
-            if (IsInScreen())
+            if (IsPastBoundaries())
             {
                 DoVerticalBounce();
             }
@@ -45,7 +45,7 @@ namespace Enemies
             _rigidbody.velocity = speed;
         }
 
-        private bool IsInScreen()
+        private bool IsPastBoundaries()
         {
             Vector2 pos = _rigidbody.position;
             // True below -3.5, or above 3.5 once a bounce has happened, so the first descent from

@@ -167,14 +167,14 @@ namespace Player
         
         public void FireRateUp()
         {
-           StartCoroutine(Fade());
+           StartCoroutine(FirePowerUpTimer());
         }
 
         /// <summary>
         /// Double shot lasts ten seconds. Overlapping pick-ups each start a coroutine, and the
         /// first one to finish turns the boost off.
         /// </summary>
-        IEnumerator Fade()
+        IEnumerator FirePowerUpTimer()
         {
             firePowerUp = true;
             yield return new WaitForSeconds(10);
