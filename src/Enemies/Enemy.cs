@@ -1,8 +1,6 @@
-using System.Numerics;
 using Player;
 using UI;
 using UnityEngine;
-using Vector2 = UnityEngine.Vector2;
 
 namespace Enemies
 {
